@@ -62,7 +62,7 @@ public class FameManager : MonoBehaviour {
 		accrueFlowerCount = PlayerPrefs.GetInt("FameFlowerCount");	//꽃잎획득 코인 수
 		accrueGrayWingCount = PlayerPrefs.GetInt("FameGrayWingCount");	//회색날개획득 코인 수
 		accrueBluePoisonCount = PlayerPrefs.GetInt("FameBluePoisonCount");	//파란독획득 코인 수
-		accrueRedPoisonCount = PlayerPrefs.GetInt("FameBlackPoisonCount");	//빨간독획득 코인 수
+		accrueRedPoisonCount = PlayerPrefs.GetInt("FameRedPoisonCount");	//빨간독획득 코인 수
 		accrueBlackPoisonCount = PlayerPrefs.GetInt("FameBlackPoisonCount");//검은독획득 코인 수
 		accrueLeafCount = PlayerPrefs.GetInt("FameLeafCount");		//나뭇입획득 코인 수
 		accrueMeteorCount = PlayerPrefs.GetInt("FameMeteorCount");	//유성획득 코인 수

@@ -526,7 +526,7 @@ public class GameManager : MonoBehaviour
          { 
             Instantiate(effectTargetClear);
             userRank--; 
-            ShowUserRank(userRank);  
+            if(userRank != 0) { ShowUserRank(userRank); }  
          }
          else
          {
@@ -1533,12 +1533,12 @@ public class GameManager : MonoBehaviour
          dropCoinEffect.Play();
          ItemStatusReset();
          playerControl.Jumping(0);
-         // The coin penalty is clamped so the count never goes below 0. The on-screen text is not
-         // refreshed until the next CoinProcess.
+         // The coin penalty is clamped so the count never goes below 0.
          if(coin >= 5)
          {  coin -= 5;  }
          else
          {  coin = 0;  }
+         coinTxt.Text = coin.ToString();
          playerControl.specialItemStatus = false;
       }
    }

@@ -379,6 +379,7 @@ public class MainManager : MonoBehaviour {
 		}
 		
 		accrueFieldCloverCount++;
+		PlayerPrefs.SetInt("FameFieldCloverCount", accrueFieldCloverCount);
 				
 		if(PlayerPrefs.GetInt("FameStatus28") == 0)
 		{
@@ -386,8 +387,6 @@ public class MainManager : MonoBehaviour {
 			fameManager.FameListInfoChange(28);
 		}
 			
-		// The counter is only raised here. It is saved under "FameFieldCloverCount" nowhere in
-		// this class.
 		if(accrueFieldCloverCount >= 5 && PlayerPrefs.GetInt("FameStatus29") == 0)
 		{
 			PlayerPrefs.SetInt("FameStatus29", 1);

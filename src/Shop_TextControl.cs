@@ -38,13 +38,13 @@ public class Shop_TextControl : MonoBehaviour {
 			this.gameObject.GetComponent<TextMesh>().text = textManager.coinBuyConfirm[mainManager.curBuyCoinNum];
 		}
 		
-		// The clover popups read the coin string arrays indexed by the clover count.
+		// The clover popups read the clover string arrays indexed by the clover pack.
 		if(this.name == "CloverBuy_Popup_Txt"){
-			this.gameObject.GetComponent<TextMesh>().text = textManager.coinBuy[mainManager.curBuyCloverNum];
+			this.gameObject.GetComponent<TextMesh>().text = textManager.cloverBuy[mainManager.curBuyCloverNum];
 		}
 		
 		if(this.name == "CloverBuy_Confirm_Popup_Txt"){
-			this.gameObject.GetComponent<TextMesh>().text = textManager.coinBuyConfirm[mainManager.curBuyCloverNum];
+			this.gameObject.GetComponent<TextMesh>().text = textManager.cloverBuyConfirm[mainManager.curBuyCloverNum];
 		}
 		
 	}

@@ -1,0 +1,7 @@
+// Stands in for EZ GUI's IUIListObject: what a UIScrollList holds as an item.
+using UnityEngine;
+
+public interface IUIListObject
+{
+	GameObject gameObject { get; }
+}
