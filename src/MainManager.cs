@@ -1149,8 +1149,9 @@ public class MainManager : MonoBehaviour {
 		soundManager.PlayGameSE(14);
 		
 		// The panel name uses the same slash-separated layout as the list items built in
-		// SettingCostume, with 1000 in the index position.
-		derbyResultPanel.name = "1000/"+curCharacter+"/"+derbyCharacterNum[lineNum]+"/"+derbyCharacterSkillRank[lineNum];
+		// SettingCostume, with 1000 in the index position and the panel's own name last, which
+		// makes CostumeListControl fill the derby result texts.
+		derbyResultPanel.name = "1000/"+curCharacter+"/"+derbyCharacterNum[lineNum]+"/"+derbyCharacterSkillRank[lineNum]+"/CostumeDerby_ResultPanel";
 		derbyResultPanel.GetComponent<CostumeListControl>().CostumeInfoSetting();
 		
 		for(int i = 0; i < 3; i++)

@@ -14,7 +14,9 @@ public class Shop_TextControl : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		if(PlayerPrefs.GetInt("Korean") == 1){
+			textManager = textManagerEng;
+		}
 	}
 	
 	// Update is called once per frame

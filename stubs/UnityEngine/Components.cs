@@ -132,7 +132,7 @@ namespace UnityEngine
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
-	/// <summary>A circle in x and y; only triggers and CharacterControllers meet (see Engine.Triggers).</summary>
+	/// <summary>A circle in x and y: a trigger meets a CharacterController (see Engine.Triggers); a solid one stops its fall.</summary>
 	public class Collider : Component
 	{
 		public bool enabled = true;
@@ -141,9 +141,26 @@ namespace UnityEngine
 		internal float Reach { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
 	}
 
+	/// <summary>Passes through triggers; a move down stops on a solid (not trigger) collider it would overlap, as on the ground.</summary>
 	public class CharacterController : Collider
 	{
-		public bool isGrounded { get { return false; } }
-		public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
+		[System.NonSerialized] bool grounded;
+		public bool isGrounded { get { return grounded; } }
+
+		public CollisionFlags Move(Vector3 motion)
+		{
+			Vector3 to = transform.position + motion;
+			grounded = motion.y < 0 && FindObjectsOfType<Collider>().Any(c => c.enabled && !c.isTrigger && !(c is CharacterController) && Overlaps(c, to));
+			if (grounded) to.y = transform.position.y;
+			transform.position = to;
+			return grounded ? CollisionFlags.Below : CollisionFlags.None;
+		}
+
+		bool Overlaps(Collider c, Vector3 at)
+		{
+			Vector3 p = c.transform.position;
+			float dx = at.x - p.x, dy = at.y - p.y, reach = Reach + c.Reach;
+			return dx * dx + dy * dy < reach * reach;
+		}
 	}
 }

@@ -189,7 +189,7 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint(Vector3 p) { return Divide(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
 		static Vector3 Divide(Vector3 a, Vector3 b)
 		{
-			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
+			return new Vector3(b.x == 0 ? a.x : a.x / b.x, b.y == 0 ? a.y : a.y / b.y, b.z == 0 ? a.z : a.z / b.z);
 		}
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>
