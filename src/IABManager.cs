@@ -40,6 +40,7 @@ public class IABManager : MonoBehaviour
 	public void PurchaseProduct(int priceNum)
 	{
 		curPurchaseItemNum = priceNum;
+		mainManager.curBuyCloverNum = priceNum;
 		GoogleIAB.purchaseProduct( skus[priceNum], "payload that gets stored and returned" );
 	}
 

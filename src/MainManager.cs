@@ -852,7 +852,7 @@ public class MainManager : MonoBehaviour {
 				{
 					costumeRank	= "SS";
 				}
-				else if(costumeStyleSkill == 15.0f)
+				else
 				{
 					costumeRank	= "SSS";
 				}
