@@ -180,7 +180,7 @@ public static partial class Scenes
 			mm.shopCharacterParent[i] = Blank.Obj("ShopCharacter" + i, mm.shopMenuCharacterPanel);
 			mm.costumeCollection[i] = Blank.Obj("CostumeCollection" + i, mm.shopMenuPanel[1]);
 		}
-		mm.fieldCharacterSelectedTag = mm.fieldCharacter[0].transform.Find("CharacterSelectedTag").gameObject;
+		mm.fieldCharacterSelectedTag = mm.fieldCharacter[0].transform.FindChild("CharacterSelectedTag").gameObject;
 		GameObject chick = Blank.Obj("MainPiyo", null, 0, -280, 350);
 		chick.AddComponent<MainPiyoControl>().piyo = Blank.Obj("piyo", chick);
 

@@ -155,7 +155,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -212,13 +211,9 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => !c.destroyed && c.name == name); }
-		public Transform Find(string name) { return FindChild(name); }
 
 		public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
-		public void Translate(Vector3 v) { Translate(v.x, v.y, v.z); }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}

@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static void Reset() { now = 0; scale = 1f; deltaTime = 0f; }
 	}
 
-	public enum KeyCode { None, Escape, Home, Menu, Space, Return }
+	public enum KeyCode { None, Escape, Home }
 
 	public static class Input
 	{
@@ -47,11 +47,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage { English, Korean }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		internal string scene;
-		public bool isDone { get { return Engine.SceneName == scene; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Application
 	{
@@ -59,9 +55,8 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			Engine.RequestLoad(name);
-			return new AsyncOperation { scene = name };
+			return new AsyncOperation();
 		}
-		public static string loadedLevelName { get { return Engine.SceneName; } }
 		public static void Quit() { Engine.QuitRequested = true; }
 
 		/// <summary>Follows the machine's locale: Korean for ko, else English.</summary>
@@ -89,7 +84,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 
 		/// <summary>One "type key value" a line, tab separated: i, f or s.</summary>
@@ -138,10 +132,8 @@ namespace UnityEngine
 	/// <summary>There is no network here: a request is done at once with an error and the engine's 8x8 error texture.</summary>
 	public sealed class WWW
 	{
-		public readonly string url;
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 		public bool isDone { get { return true; } }
-		public string error { get { return "no network: " + url; } }
 		public Texture2D texture { get { return new Texture2D(8, 8); } }
 	}
 }

@@ -59,7 +59,7 @@ public class ShopTests
 			Assert.Equal(new[] { 1, 1, 0, 0, 0, 1000, 10, 0 }, new[] { "GameRunStatus", "SheepStatus", "PonyStatus", "PigStatus", "CowStatus", "Coin", "Clover", "PlayerCharacter" }.Select(Play.Int));
 			Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(1, Play.Int("CharacterLevel" + i)));
 			Assert.Equal(new[] { true, false, false, false }, mm.fieldCharacter.Select(f => f.activeSelf));
-			Assert.True(mm.fieldCharacter[0].transform.Find("CharacterSelectedTag").gameObject.activeSelf);
+			Assert.True(mm.fieldCharacter[0].transform.FindChild("CharacterSelectedTag").gameObject.activeSelf);
 			Assert.Equal(new[] { "1000", "10" }, new[] { mm.coinTxt.Text, mm.cloverTxt.Text });
 			Assert.Equal(tm.characterName[0], mm.characterNameInfo.text);
 			Assert.Equal(tm.characterSkillInfo[0], mm.characterSpecialSkillTxt.text);
@@ -124,7 +124,7 @@ public class ShopTests
 
 		Play.Do("tap MainManager CharacterSelectBTPressed");
 		Assert.Equal(1, Play.Int("PlayerCharacter"));
-		Assert.Equal(new[] { false, true }, mm.fieldCharacter.Take(2).Select(f => f.transform.Find("CharacterSelectedTag").gameObject.activeSelf));
+		Assert.Equal(new[] { false, true }, mm.fieldCharacter.Take(2).Select(f => f.transform.FindChild("CharacterSelectedTag").gameObject.activeSelf));
 		Assert.True(mm.shopCharacterSelectedTag.activeSelf);
 		Assert.True(mm.characterLvUpBT.activeSelf);
 
