@@ -34,13 +34,6 @@ public static partial class Scenes
 			return st;
 		}
 		TextMesh Mesh(string name, GameObject parent) { return Blank.Add<TextMesh>(name, parent); }
-		GameObject Effect(string name)
-		{
-			GameObject go = Blank.Prefab(name);
-			go.AddComponent<ParticleSystem>();
-			go.AddComponent<ParticleSystemRemove>();
-			return go;
-		}
 
 		GameManager gm = Blank.Add<GameManager>("GameManager");
 		GameObject player = Blank.Obj("Player", null, 0, -160, 0);

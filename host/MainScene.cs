@@ -209,15 +209,6 @@ public static partial class Scenes
 		mm.audio.Play();
 		mm.dressShop_DerbyPanel.SetActive(false);
 
-		// An effect template that removes itself once played.
-		GameObject Effect(string name)
-		{
-			GameObject fx = Blank.Prefab(name);
-			fx.AddComponent<ParticleSystem>();
-			fx.AddComponent<ParticleSystemRemove>();
-			return fx;
-		}
-
 		// Gives each named field of c (or each entry of its sized array) a new object of the field's type under parent, named after the field.
 		void Put(object c, GameObject parent, params string[] fields)
 		{

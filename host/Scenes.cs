@@ -50,6 +50,15 @@ public static partial class Scenes
 		return loading;
 	}
 
+	/// <summary>An effect template that removes itself once played.</summary>
+	static GameObject Effect(string name)
+	{
+		GameObject fx = Blank.Prefab(name);
+		fx.AddComponent<ParticleSystem>();
+		fx.AddComponent<ParticleSystemRemove>();
+		return fx;
+	}
+
 	static void BuildIntro()
 	{
 		MainCamera();
