@@ -382,9 +382,9 @@ public class ShopTests
 	public void CloverPopupsShowTheCloverTexts()
 	{
 		Menu();
-		Play.Do("tap MainManager CloverBuyPanelOpen", "wait 0.1");
+		Play.Do("tap MainManager CloverBuyPanelOpen", "tap IABManager PurchaseProduct 3", "wait 0.1");
 		Assert.Equal("CloverCash_Buy_Panel", Popup);
-		Assert.Equal(new[] { Kor.cloverBuy[mm.curBuyCloverNum], Kor.cloverBuyConfirm[mm.curBuyCloverNum] },
+		Assert.Equal(new[] { Kor.cloverBuy[3], Kor.cloverBuyConfirm[3] },
 			new[] { Text("CloverBuy_Popup_Txt"), Text("CloverBuy_Confirm_Popup_Txt") });
 		Play.Clean();
 	}
