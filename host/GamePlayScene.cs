@@ -201,5 +201,7 @@ public static partial class Scenes
 		gm.effectTargetClear = Blank.Prefab("Effect_TargetClear");
 		gm.effectTargetClear.AddComponent<EffectNumberControl>();
 		Blank.Fill(gm);
+		gm.audio.clip = gm.gameBGM;
+		gm.audio.Play();
 	}
 }

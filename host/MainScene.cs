@@ -91,7 +91,7 @@ public static partial class Scenes
 		Put(tc, Panel(popups, "LevelUP_Confirm_Popup"), "characterLevelUPConfirm");
 		popup = Panel(popups, "CloverCash_Buy_Panel");
 		ShopText("CloverBuy_Popup_Txt", popup);
-		ShopText("CloverBuy_Confirm_Popup_Txt", popup);
+		ShopText("CloverBuy_Confirm_Popup_Txt", Panel(cash, "CloverBuy_Confirm_Popup"));
 		Panel(popups, "Coin_Buy_Panel");
 		popup = Panel(popups, "CharacterBuy_Popup");
 		Put(tc, popup, "characterBuyCheck");

@@ -47,6 +47,12 @@ public class FBLoginManager : MonoBehaviour
 		}
 		highScoreText = textManager.facebook[0];
 		friendMSGText = textManager.facebook[1];
+
+		// A player still signed in from an earlier menu gets the ranking at once.
+		if (FB.signedIn)
+		{
+			RankPressed();
+		}
 	}
 
 	//랭킹 버튼: 로그인 후 친구 점수 목록 만들기

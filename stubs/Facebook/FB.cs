@@ -28,10 +28,13 @@ namespace Facebook
 			return scoresFile != null && File.Exists(scoresFile);
 		}
 
+		/// <summary>Whether the last sign-in succeeded; it holds for the rest of the run.</summary>
+		public static bool signedIn;
+
 		/// <summary>Signs the player in; true when the scores file is there.</summary>
 		public static bool Login()
 		{
-			bool ok = HasFile();
+			bool ok = signedIn = HasFile();
 			Debug.Log(ok ? "FB login : " + scoresFile : "FB login failed");
 			return ok;
 		}

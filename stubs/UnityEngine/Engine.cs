@@ -74,7 +74,7 @@ namespace UnityEngine
 			scenes[name]();
 		}
 
-		internal static void RequestLoad(string name) { pendingScene = name; pendingFrame = FrameCount + 1; }
+		internal static void RequestLoad(string name) { pendingScene = name; pendingFrame = FrameCount + 30; }
 
 		public static void Run(float seconds)
 		{

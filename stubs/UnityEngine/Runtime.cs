@@ -51,7 +51,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>The current scene is replaced at the end of the next frame.</summary>
+		/// <summary>The load takes 30 frames (0.5 s, whatever the time scale), while the current scene runs on; then it is replaced.</summary>
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			Engine.RequestLoad(name);

@@ -20,7 +20,7 @@ public class GameOverTests
 		File.WriteAllLines(file, scores);
 		Facebook.FB.scoresFile = file;
 		Play.Scene("Main");
-		Play.Do("tap FBManager RankPressed", "tap MainManager StartGame", "wait 3");
+		Play.Do("tap FBManager RankPressed", "tap MainManager StartGame", "wait 3.5");
 		Assert.Equal("GamePlay", Engine.SceneName);
 		return Play.Get<GameManager>("GameManager");
 	}
@@ -202,7 +202,7 @@ public class GameOverTests
 		Assert.NotEqual(at, gm.playerPos.position);
 		Play.Do("tap GameManager MainMenu");
 		Assert.Single(Object.FindObjectsOfType<LoadingControl>());
-		Play.Do("wait 0.1");
+		Play.Do("wait 0.6");
 		Assert.Equal("Main", Engine.SceneName);
 		Assert.Equal(1, Time.timeScale);
 		Play.Clean();

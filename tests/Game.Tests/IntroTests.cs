@@ -20,10 +20,13 @@ public class IntroTests
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<LoadingControl>());
 				while (UnityEngine.Object.FindObjectsOfType<LoadingControl>().Length == 0) Engine.Step();
 				LoadingControl loading = UnityEngine.Object.FindObjectsOfType<LoadingControl>()[0];
-				Assert.Equal("Intro", Engine.SceneName);
 				Engine.Step();
+				// The loading screen and its tip show while Main loads.
 				Assert.Contains(loading.tipTxt.text, (PlayerPrefs.GetInt("Korean") == 1 ? loading.textManagerEng : loading.textManager).tipText);
+				Assert.StartsWith("scene Intro\n", Program.Screen());
+				Assert.Contains("text tipTxt: " + loading.tipTxt.text + "\n", Program.Screen());
 				Assert.Equal(locale.StartsWith("ko") ? 0 : 1, PlayerPrefs.GetInt("Korean"));
+				Engine.Run(0.5f);
 				Assert.Equal("Main", Engine.SceneName);
 				Play.Clean();
 			}

@@ -142,6 +142,8 @@ public class MenuTests
 			Facebook.FB.scoresFile = file;
 			Play.Scene("Main");
 			FBLoginManager fb = Play.Get<FBLoginManager>("FBManager");
+			Play.Do("wait 0.1");
+			Assert.Empty(fb.userInfoList);
 			Play.Do("tap FBManager RankPressed", "wait 0.1");
 			Assert.Equal(new[] { "Bob", "Ann", "Cy" }, fb.userInfoList.Select(u => u.userName));
 			Assert.Equal(3, fb.rankList.Items.Count);
@@ -158,6 +160,16 @@ public class MenuTests
 			Play.Do("tap FBManager SendMSG", "tap a/Ann/50 SendMSG");
 			string msg = Play.Get<TextManager>("TextManager").facebook[1];
 			Assert.Equal(new[] { msg, msg }, Facebook.FB.sentMessages.Skip(sent));
+
+			// The sign-in lasts: the menu a game goes back to ranks the friends again, and each game has its target.
+			for (int game = 0; game < 2; game++)
+			{
+				Play.Do("tap MainManager StartGame", "wait 3.5");
+				Assert.Equal("Cy", Play.Get<GameManager>("GameManager").userNameTxt.Text);
+				Play.Do("tap GameManager MainMenu", "wait 1");
+			}
+			fb = Play.Get<FBLoginManager>("FBManager");
+			Assert.Equal(3, fb.rankList.Items.Count);
 
 			Facebook.FB.scoresFile = null;
 			Play.Do("tap FBManager RankPressed", "wait 0.1");
@@ -195,12 +207,15 @@ public class MenuTests
 		Play.Reset();
 		Play.Scene("Main");
 		Transform exit = Play.Get<MainManager>("MainManager").exitPanel.transform;
+		Assert.DoesNotContain("text exitMSG", Program.Screen());
 		Play.Do("key Escape", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0f, exit.position.x);
+		Assert.Contains("text exitMSG", Program.Screen());
 		Play.Do("tap MainManager ContinueGame", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(600f, exit.position.x);
+		Assert.DoesNotContain("text exitMSG", Program.Screen());
 
 		Play.Scene("GamePlay");
 		Transform gameExit = Play.Get<GameManager>("GameManager").exitPanel.transform;

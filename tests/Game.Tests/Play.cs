@@ -16,6 +16,7 @@ public static class Play
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Facebook.FB.scoresFile = null;
+		Facebook.FB.signedIn = false;
 		Random.seed = 7;
 		for (int i = 0; i < prefs.Length; i += 2)
 		{

@@ -92,6 +92,8 @@ public class ShopTests
 
 		Play.Scene("GamePlay");
 		GameManager gm = Play.Get<GameManager>("GameManager");
+		Assert.Same(gm.gameBGM, gm.audio.clip);
+		Assert.True(gm.audio.isPlaying);
 		Assert.False(gm.audio.mute);
 		Assert.Equal(new[] { true, false, false, true }, gm.bgmToggleBtn.Concat(gm.seToggleBtn).Select(b => b.activeSelf));
 		Play.Do("tap GameManager BGMToggle 1", "tap GameManager SEToggle 0");
@@ -379,13 +381,16 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void CloverPopupsShowTheCloverTexts()
+	public void CloverPopupShowsTheChosenPackAndAnUnpaidPurchaseNoConfirmation()
 	{
-		Menu();
-		Play.Do("tap MainManager CloverBuyPanelOpen", "tap IABManager PurchaseProduct 3", "wait 0.1");
+		Menu("Clover", 10);
+		string screen = Play.Do("tap MainManager CloverBuyPanelOpen", "tap IABManager PurchaseProduct 3", "wait 0.1", "screen");
 		Assert.Equal("CloverCash_Buy_Panel", Popup);
-		Assert.Equal(new[] { Kor.cloverBuy[3], Kor.cloverBuyConfirm[3] },
-			new[] { Text("CloverBuy_Popup_Txt"), Text("CloverBuy_Confirm_Popup_Txt") });
+		Assert.Equal(Kor.cloverBuy[3], Text("CloverBuy_Popup_Txt"));
+		// Billing answers unpaid: nothing is credited and the confirmation stays hidden.
+		Assert.Equal(10, Play.Int("Clover"));
+		Assert.Null(Cash);
+		Assert.DoesNotContain("CloverBuy_Confirm_Popup_Txt", screen);
 		Play.Clean();
 	}
 }
