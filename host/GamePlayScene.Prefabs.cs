@@ -105,7 +105,7 @@ public static partial class Scenes
 		ItemManager im = Blank.Add<ItemManager>("ItemManager");
 		im.playerPos = playerPos;
 		im.heartPrefab = Removable("Heart", "Heart");
-		im.moveXHeartPrefab = Removable("MoveXheart", "Heart");
+		im.moveXHeartPrefab = Removable("MoveXHeart", "Heart");
 		im.moveYHeartPrefab = Removable("MoveYHeart", "Heart");
 		im.halfHeartPrefab = Removable("Heart_Half", "Heart");
 		im.clearHeartPrefab = Removable("Heart_Clear", "ClearHeart");

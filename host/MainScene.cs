@@ -146,7 +146,7 @@ public static partial class Scenes
 			foreach (string bt in new[] { "Piyo_LVUPBT", "Piyo_UseBT", "Piyo_ClearBT" }) Blank.Add<UIButton>(bt, active).methodIndex = i;
 		}
 
-		// The derby: three racers (each with a blank animal until its first race), their chicks and rank banners.
+		// The derby: three racers (each given its animal by CharacterSetting), their chicks and rank banners.
 		GameObject derby = mm.dressShop_DerbyPanel = Blank.Obj("DressShop_DerbyPanel", null, 0, 1000, -500);
 		Put(mm, derby, "derbyCountTxt", "derbyImpact");
 		float[] lane = { -92f, -22f, 48f };
@@ -155,7 +155,6 @@ public static partial class Scenes
 			GameObject racer = mm.derbyCharacter[i] = Blank.Obj("DerbyCharacter" + i, derby, 170, lane[i], -50);
 			DerbyCharacterControl dc = racer.AddComponent<DerbyCharacterControl>();
 			dc.characterManager = chars; dc.mainManager = mm;
-			dc.animal = Blank.Obj("animal", racer);
 			(dc.booster = Blank.Obj("booster", racer)).SetActive(false);
 			mm.derbyPiyo[i] = Blank.Obj("DerbyPiyo" + i, derby, -160, lane[i], -60);
 			mm.derbyCharacterSkillAmountTxt[i] = Blank.Add<PackedSprite>("DerbyRank" + i, derby);

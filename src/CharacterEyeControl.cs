@@ -36,13 +36,13 @@ public class CharacterEyeControl : MonoBehaviour
 	
 	IEnumerator EyeClose()
 	{
-		eyeStatus = false;
 		// The row below the resting frame is shown for 0.1 s.
 		gameObject.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.75f));
 		
 		yield return new WaitForSeconds(0.1f);
 		
 		gameObject.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.875f));
+		eyeStatus = false;
 	}
 	
 }

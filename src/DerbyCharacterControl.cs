@@ -114,10 +114,7 @@ public class DerbyCharacterControl : MonoBehaviour
 	
 	public void CharacterSetting(int curCharacter, int costumeNum, int lineNum)
 	{
-		if (animal != null)
-		{
-			thisCostumeNum = lineNum;
-		}
+		thisCostumeNum = lineNum;
 		
 		animal = Instantiate(characterManager.character[curCharacter].style[costumeNum].styleCharacter) as GameObject;
 		animal.transform.parent = gameObject.transform;

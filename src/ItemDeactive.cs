@@ -21,7 +21,7 @@ public class ItemDeactive : MonoBehaviour
 			   name != "FakeHeart" &&
 			   name != "Coin" &&
 			   name != "Coin_Gold" &&
-			   name != "MoveXheart" &&
+			   name != "MoveXHeart" &&
 			   name != "MoveYHeart")
 			
 			{

@@ -564,7 +564,7 @@ public class ItemManager : MonoBehaviour {
                         Instantiate(heartPrefab, new Vector3(line6PatPos[i, 0], line6PatPos[i, 1] + spawnY, 0), Quaternion.identity);
                     }
                 }
-                spawnY += 150f;
+                spawnY += 300f;
                 break;
             case 8:
                 for(int i = 0; i < maxNum; i++)

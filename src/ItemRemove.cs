@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Destroys its own object once it drifts past a fixed vertical distance from the main camera, with
-/// separate limits for reverse mode and for objects named "Meteor".
+/// separate limits for reverse mode and for meteors, named "Meteor0" and "Meteor1".
 /// </summary>
 public class ItemRemove : MonoBehaviour {
 
@@ -25,7 +25,7 @@ public class ItemRemove : MonoBehaviour {
 		distance = cameraPosition.position.y - transform.position.y;
 
 		// Meteors are excluded here so they survive to the larger 960 limit below.
-		if (distance >= 430 && !gameManager.reverseStatus && name != "Meteor") {
+		if (distance >= 430 && !gameManager.reverseStatus && !name.StartsWith("Meteor")) {
 			Destroy(gameObject);
 		}
 
@@ -33,7 +33,7 @@ public class ItemRemove : MonoBehaviour {
 			Destroy(gameObject);
 		}
 
-		if (distance >= 960 && name == "Meteor") {
+		if (distance >= 960 && name.StartsWith("Meteor")) {
 			Destroy(gameObject);
 		}
 

@@ -33,22 +33,17 @@ public class MainCharacterControl : MonoBehaviour {
 			timer = 0f;
 
 				int nextNum = Random.Range(0,6);
-			if (nextNum == 2 || nextNum == 3) {
-				RandomDirection (nextNum);
-			}
-
-			// Stops the same action repeating twice; since 0 becomes 1, the result is never 0
-			// here.
+			// Stops the same action repeating twice: a repeat steps down one, and 0 becomes 1.
 			if (nextNum == prevAction) {
 				if (nextNum != 0) {
 					nextNum--;
-				}
-
-				if (nextNum == 0) {
+				} else if (nextNum == 0) {
 					nextNum++;
 				}
-				// prevAction only updates on a repeat, so other picks do not record themselves.
-				prevAction = nextNum;
+			}
+			prevAction = nextNum;
+			if (nextNum == 2 || nextNum == 3) {
+				RandomDirection (nextNum);
 			}
 			PlayAnimation(nextNum);
 

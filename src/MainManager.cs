@@ -326,13 +326,17 @@ public class MainManager : MonoBehaviour {
 		print(randomValue);
 		if(randomValue <= 1.0f)
 		{
-			// The integer Random.Range excludes its upper bound, so this picks an index from 0 to
-			// characterBuyTotal-1.
+			// The integer Random.Range excludes its upper bound, so this picks one of the
+			// characterBuyTotal owned characters; unowned slots before it are skipped.
 			cloverCharacterNum = Random.Range(0, characterBuyTotal);
+			for(int i = 0; i <= cloverCharacterNum; i++)
+			{
+				if(CharacterBuyStatus[i] != 1) { cloverCharacterNum++; }
+			}
 			
 			fieldClover[cloverCharacterNum].SetActive(true);
 			iTween.ScaleTo(fieldClover[cloverCharacterNum], iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1.2f), "time", 0.3f, "loopType", "pingPong", "easeType", "linear"));
-			if(cloverCharacterNum == curCharacter)
+			if(cloverCharacterNum == playerCharacterNum)
 			{
 				fieldCharacterSelectedTag.SetActive(false);
 			}
@@ -373,7 +377,7 @@ public class MainManager : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 
 		fieldClover[cloverCharacterNum].SetActive(false);
-		if(cloverCharacterNum == curCharacter)
+		if(cloverCharacterNum == playerCharacterNum)
 		{
 			fieldCharacterSelectedTag.SetActive(true);
 		}
@@ -1369,10 +1373,12 @@ public class MainManager : MonoBehaviour {
 						}
 						else if(costumeSkillLevel >= 9.0f)
 						{
+							costumeExistStatus = true;
 							PlayerPrefs.SetFloat("HaveCostumeSkillAmount"+curCharacter+""+i, costumeSkillLevel);
 						}
 						else if(derbyCostumeSkill >= 9.0f)
 						{
+							costumeExistStatus = true;
 							PlayerPrefs.SetFloat("HaveCostumeSkillAmount"+curCharacter+""+i, derbyCostumeSkill);
 						}
 					}
@@ -1404,10 +1410,12 @@ public class MainManager : MonoBehaviour {
 						}
 						else if(costumeSkillLevel >= 15.0f)
 						{
+							costumeExistStatus = true;
 							PlayerPrefs.SetFloat("HaveCostumeSkillAmount"+curCharacter+""+i, costumeSkillLevel);
 						}
 						else if(derbyCostumeSkill >= 15.0f)
 						{
+							costumeExistStatus = true;
 							PlayerPrefs.SetFloat("HaveCostumeSkillAmount"+curCharacter+""+i, derbyCostumeSkill);
 						}
 					}
@@ -1866,13 +1874,12 @@ public class MainManager : MonoBehaviour {
 				{
 				 	act--;	 
 				}
-				if(act == 0)
+				else if(act == 0)
 				{
 					act++;
 				}
-				
-				prevAction = act;
 			}
+			 prevAction = act;
 			 
 			 ShopCharacterAnimation(act);
 		}

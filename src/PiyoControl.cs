@@ -27,11 +27,11 @@ public class PiyoControl : MonoBehaviour
 						target = playerPos;	
 				}
 		
-				if (this.name == "PiyoPet1") {
+				if (this.name == "PiyoPet1" && GameObject.Find ("PiyoPet0")) {
 						target = GameObject.Find ("PiyoPet0").transform;
 				}	
 		
-				if (this.name == "PiyoPet2") {
+				if (this.name == "PiyoPet2" && GameObject.Find ("PiyoPet1")) {
 						target = GameObject.Find ("PiyoPet1").transform;
 				}
 		}

@@ -46,7 +46,8 @@ public class UserRankControl : MonoBehaviour {
 		this.gameObject.renderer.material.mainTexture = userTexture;
 		id = userId;
 
-		StartCoroutine(GetPicture());
+		StopCoroutine("GetPicture");
+		StartCoroutine("GetPicture");
 
 	}
 }

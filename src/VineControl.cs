@@ -167,6 +167,7 @@ public class VineControl : MonoBehaviour
 			return;
 		} else
 			vineStatus = status;
+		vineTimer = 0f;
 		
 		VineStatusStart();
 		

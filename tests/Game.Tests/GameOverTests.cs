@@ -309,11 +309,12 @@ public class GameOverTests
 		}
 		// Before the start the camera stands still: 430 below it is behind, 420 is not; meteors go at 960.
 		GameObject[] behind = Row(430), kept = Row(420);
-		GameObject falling = Put(meteor, "Meteor0", 500);
+		GameObject falling = Put(meteor, "Meteor0", 500), removable = new GameObject("Meteor1");
+		removable.AddComponent<ItemRemove>().transform.position = new Vector3(0, gm.cameraPosition.position.y - 500, 0);
 		Engine.Step();
 		Assert.All(behind, g => Assert.True(g == null));
 		Assert.All(kept, g => Assert.True(g != null));
-		Assert.True(falling != null);
+		Assert.True(falling != null && removable != null);
 		Play.Do("wait 1.5");
 		Assert.True(falling == null);
 		// The number effect rises 100 and goes after 1 s.

@@ -443,6 +443,15 @@ public class PlayTests
 		Open("SelectedPiyoAmount", 3, "SelectedPiyoNumber0", 4, "SelectedPiyoNumber1", 1, "SelectedPiyoNumber2", 3,
 			"PiyoLevel4", 1, "PiyoLevel1", 1, "PiyoLevel3", 1);
 		GameObject[] chicks = gm.piyoPet.ToArray();
+		// A chick whose chick ahead is missing waits, and follows it once it is back.
+		PiyoControl second = chicks[1].GetComponent<PiyoControl>();
+		chicks[0].SetActive(false);
+		second.target = null;
+		Engine.Step();
+		chicks[0].SetActive(true);
+		Engine.Step();
+		Assert.Same(chicks[0].transform, second.target);
+		Play.Clean();
 		Play.Do("tap GameManager StartGame", "wait 0.5");
 		Assert.True(Vector3.Distance(chicks[0].transform.position, player.position) < 80);
 		Assert.True(Vector3.Distance(chicks[1].transform.position, chicks[0].transform.position) < 80);

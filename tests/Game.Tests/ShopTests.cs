@@ -44,7 +44,11 @@ public class ShopTests
 		for (int t = 0; t < 30 && !mm.derbyEndStatus; t++) Play.Do("wait 1");
 		Play.Do("wait 0.5");
 		Assert.True(mm.derbyEndStatus);
-		return mm.derbyCharacter.Single(r => r.transform.position.x <= -130f).GetComponent<DerbyCharacterControl>().thisCostumeNum;
+		// The racer past the finish line reports its own lane, in every race.
+		GameObject winner = mm.derbyCharacter.Single(r => r.transform.position.x <= -130f);
+		int lane = System.Array.IndexOf(mm.derbyCharacter, winner);
+		Assert.Equal(lane, winner.GetComponent<DerbyCharacterControl>().thisCostumeNum);
+		return lane;
 	}
 
 	[Fact]
@@ -193,9 +197,9 @@ public class ShopTests
 	public void ComposingTheWonCostumeIntoTheOwnedOneCapsAt9NormalAnd15Rare()
 	{
 		// Owned stronger: the owned amount gains a part of the won one, clamped at 15 for a rare.
-		// Seed 246 (checked) draws style 102, rank SS (12), in lane 0, and lane 0 wins: it composes into the rare 102, not the normal 2.
+		// Seed 4622 (checked) draws style 102, rank SS (12), in lane 0, and lane 0 wins: it composes into the rare 102, not the normal 2.
 		Menu("Coin", 5000, "HaveCostumeAmount0", 2, "HaveCostumeSkill00", 2, "HaveCostumeSkillAmount00", 8.5f, "HaveCostumeSkill01", 102, "HaveCostumeSkillAmount01", 14.995f);
-		Assert.Equal(0, Derby(246));
+		Assert.Equal(0, Derby(4622));
 		Assert.Equal(new object[] { 102, "SS", 12f }, new object[] { mm.derbyCharacterNum[0], mm.derbyCharacterSkillRank[0], mm.derbyCharacterSkillAmount[0] });
 		string name = Play.Get<CharacterManager>("CharacterManager").character[0].style[102].styleName;
 		Assert.Equal(name, mm.derbyImpactRare[0].currentAnim);
@@ -218,12 +222,19 @@ public class ShopTests
 		Play.Clean();
 
 		// Won stronger: a won amount at the cap, 9 for a normal, replaces the owned one.
-		// Seed 171 (checked) draws style 1, rank A++ (9), in lane 0, and lane 0 wins.
+		// Seed 4547 (checked) draws style 1, rank A++ (9), in lane 0, and lane 0 wins. The costume is not added a second time.
 		Menu("Coin", 5000, "HaveCostumeAmount0", 2, "HaveCostumeSkill00", 1, "HaveCostumeSkillAmount00", 3f, "HaveCostumeSkill01", 101, "HaveCostumeSkillAmount01", 10f);
-		Assert.Equal(0, Derby(171));
+		Assert.Equal(0, Derby(4547));
 		Assert.Equal(new object[] { 1, "A++" }, new object[] { mm.derbyCharacterNum[0], mm.derbyCharacterSkillRank[0] });
 		Assert.Equal(new[] { 9f, 10f }, new[] { "HaveCostumeSkillAmount00", "HaveCostumeSkillAmount01" }.Select(k => PlayerPrefs.GetFloat(k)));
-		Assert.Equal(new[] { "0/0/1/A++", "1/0/101/S" }, Rows().Take(2));
+		Assert.Equal(new[] { "0/0/1/A++", "1/0/101/S" }, Rows());
+		Play.Clean();
+
+		// Owned at the cap: the same win keeps the one row at 9.
+		Menu("Coin", 5000, "HaveCostumeAmount0", 1, "HaveCostumeSkill00", 1, "HaveCostumeSkillAmount00", 9f);
+		Assert.Equal(0, Derby(4547));
+		Assert.Equal(new[] { "0/0/1/A++" }, Rows());
+		Assert.Equal(1, Play.Int("HaveCostumeAmount0"));
 		Play.Clean();
 	}
 
