@@ -37,7 +37,7 @@ public class MainCharacterControl : MonoBehaviour {
 			if (nextNum == prevAction) {
 				if (nextNum != 0) {
 					nextNum--;
-				} else if (nextNum == 0) {
+				} else {
 					nextNum++;
 				}
 			}

@@ -1874,7 +1874,7 @@ public class MainManager : MonoBehaviour {
 				{
 				 	act--;	 
 				}
-				else if(act == 0)
+				else
 				{
 					act++;
 				}
